@@ -4,8 +4,7 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
-using Resto.Front.Api.Data.View;
+using ReactiveUI.SourceGenerators;
 using Resto.Front.Api.UI;
 using Serilog;
 using Plugin.App.Models;
@@ -22,7 +21,7 @@ namespace Plugin.App.Wpf.ViewModels;
 /// View model for the keyboard test window; it loads both configs into bindable properties and
 /// saves them back only for an administrator.
 /// </summary>
-public class KeyboardTestViewModel : ReactiveObject, IRoutableViewModel
+public partial class KeyboardTestViewModel : ReactiveObject, IRoutableViewModel
 {
     private readonly CompositeDisposable _disposables;
     
@@ -33,19 +32,19 @@ public class KeyboardTestViewModel : ReactiveObject, IRoutableViewModel
     
     private KeyboardConfig _config;
     private TestSdkConfig _pluginConfig;
-    [Reactive] public string IikoInput1 { get; set; }
-    [Reactive] public string IikoInputPassword { get; set; }
-    [Reactive] public string IikoInputLimited { get; set; }
-    [Reactive] public string IikoInputPincode { get; set; }
-    [Reactive] public string IikoInputDate { get; set; }
-    [Reactive] public string IikoInputPhoneNumber { get; set; }
-    [Reactive] public string Input { get; set; }
-    [Reactive] public string Password { get; set; }
-    [Reactive] public string Limited { get; set; }
-    [Reactive] public string Pincode { get; set; }
-    [Reactive] public string Date { get; set; }
-    [Reactive] public string PhoneNumber { get; set; }
-    [Reactive] public bool DarkMode { get; set; }
+    [Reactive] public partial string IikoInput1 { get; set; }
+    [Reactive] public partial string IikoInputPassword { get; set; }
+    [Reactive] public partial string IikoInputLimited { get; set; }
+    [Reactive] public partial string IikoInputPincode { get; set; }
+    [Reactive] public partial string IikoInputDate { get; set; }
+    [Reactive] public partial string IikoInputPhoneNumber { get; set; }
+    [Reactive] public partial string Input { get; set; }
+    [Reactive] public partial string Password { get; set; }
+    [Reactive] public partial string Limited { get; set; }
+    [Reactive] public partial string Pincode { get; set; }
+    [Reactive] public partial string Date { get; set; }
+    [Reactive] public partial string PhoneNumber { get; set; }
+    [Reactive] public partial bool DarkMode { get; set; }
 
     /// <summary>
     /// Casts HostScreen to AppRouterScreen; this throws if the host screen is of another type or
