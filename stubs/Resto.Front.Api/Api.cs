@@ -18,6 +18,7 @@ namespace Resto.Front.Api
         IOrder GetOrderById(Guid orderId);
         void AddFlexibleSumDiscount(decimal sum, IDiscountType discountType, IOrder order, ICredentials credentials);
         void ChangeSelectiveDiscount(IReadOnlyList<(Guid, decimal)> sumsByItem, IOrder order, IDiscountType discountType, ICredentials credentials);
+        ICredentials AuthenticateByPin(string pin);
     }
 
     public interface INotificationService
@@ -29,6 +30,16 @@ namespace Resto.Front.Api
     public interface IPluginIntegrationService
     {
         string GetConfigsDirectoryPath();
+        IDisposable AddButtonToPluginsMenu(string caption, Action<IViewManager> action);
+    }
+
+    public interface IFrontPlugin : IDisposable { }
+
+    public static class PluginContext
+    {
+        public static IOperationService Operations { get; set; }
+        public static INotificationService Notifications { get; set; }
+        public static IPluginIntegrationService Integration { get; set; }
     }
 }
 

@@ -1,28 +1,26 @@
 using System.IO;
+using FrontHost;
 using LazyCache;
 using LazyCache.Providers;
 using Microsoft.Extensions.Caching.Memory;
 using Plugin.App.Models;
 using Plugin.App.Services.Configs;
-using Resto.Front.Api;
 using Serilog;
 using Xunit;
 
 namespace Plugin.App.Tests;
 
-public class ConfigTests : IPluginIntegrationService
+public class ConfigTests
 {
-    private readonly string _folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+    private readonly Host _host = new() { ConfigsFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) };
 
-    public string GetConfigsDirectoryPath() => _folder;
-
-    private static IAppCache NewCache() => new CachingService(new MemoryCacheProvider(new MemoryCache(new MemoryCacheOptions())));
+    internal static IAppCache NewCache() => new CachingService(new MemoryCacheProvider(new MemoryCache(new MemoryCacheOptions())));
 
     [Fact]
     public void DefaultsWithoutFiles()
     {
-        Assert.True(new TestSdkConfigurationService(this, NewCache(), Log.Logger).Get().DarkMode);
-        var keyboard = new KeyboardConfigurationService(this, NewCache(), Log.Logger).Get();
+        Assert.True(new TestSdkConfigurationService(_host, NewCache(), Log.Logger).Get().DarkMode);
+        var keyboard = new KeyboardConfigurationService(_host, NewCache(), Log.Logger).Get();
         Assert.Null(keyboard.IikoInput);
         Assert.Null(keyboard.PhoneNumber);
     }
@@ -30,18 +28,18 @@ public class ConfigTests : IPluginIntegrationService
     [Fact]
     public void SaveIsSeenByNextGetAndByNewService()
     {
-        var service = new KeyboardConfigurationService(this, NewCache(), Log.Logger);
+        var service = new KeyboardConfigurationService(_host, NewCache(), Log.Logger);
         Assert.Null(service.Get().Input);
         service.Save(new KeyboardConfig { Input = "saved" });
         Assert.Equal("saved", service.Get().Input);
-        Assert.Equal("saved", new KeyboardConfigurationService(this, NewCache(), Log.Logger).Get().Input);
+        Assert.Equal("saved", new KeyboardConfigurationService(_host, NewCache(), Log.Logger).Get().Input);
     }
 
     [Fact]
     public void BaseFileWhenNoConfigFile()
     {
-        File.WriteAllText(Path.Combine(_folder, "base.iiko_sdk_v8_config.xml"),
+        File.WriteAllText(Path.Combine(_host.GetConfigsDirectoryPath(), "base.iiko_sdk_v8_config.xml"),
             "<TestSdkConfig><DarkMode>false</DarkMode></TestSdkConfig>");
-        Assert.False(new TestSdkConfigurationService(this, NewCache(), Log.Logger).Get().DarkMode);
+        Assert.False(new TestSdkConfigurationService(_host, NewCache(), Log.Logger).Get().DarkMode);
     }
 }
