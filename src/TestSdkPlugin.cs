@@ -8,10 +8,13 @@ using Plugin.App.Models;
 using Plugin.App.Services;
 using Plugin.App.Services.Configs;
 using Plugin.App.Wpf.ViewModels;
+using Plugin.App.Wpf.Views;
 using Plugin.Sdk.Attributes;
 using Plugin.Sdk.Interfaces;
 using Plugin.Sdk.Services;
+using Plugin.Sdk.Wpf.Interfaces;
 using Plugin.Sdk.Wpf.Services;
+using ReactiveUI;
 using Resto.Front.Api;
 using Serilog;
 
@@ -44,8 +47,10 @@ public sealed class TestSdkPlugin : IFrontPlugin
         builder.RegisterType<TestSdkConfigurationService>().As<BaseConfigurationService<TestSdkConfig>>();
         // Types that hold WPF parts are registered through lambdas, so they load only when resolved.
         builder.Register<ResourceService>(c => new ExampleResourceService(c.Resolve<BaseConfigurationService<TestSdkConfig>>()));
+        builder.Register<IDialogService>(c => new DialogService(c.Resolve<ILifetimeScope>(), c.Resolve<ResourceService>()));
         builder.RegisterType<ViewService>().As<IViewService>();
         builder.RegisterType<KeyboardTestViewModel>();
+        builder.Register<IViewFor<KeyboardTestViewModel>>(c => new KeyboardTestView());
         var handler = builder.RegisterType<AddAndDeleteDiscountHandler>().As<IEventsHandler>();
         // [Precreation] handlers are created with the container, so they subscribe before any event.
         if (typeof(AddAndDeleteDiscountHandler).IsDefined(typeof(PrecreationAttribute), false))

@@ -114,6 +114,8 @@ public sealed class Host : IOperationService, INotificationService, IPluginInteg
     public ICredentials AuthenticateByPin(string pin) =>
         Staff.ContainsKey(pin) ? new Credentials(pin) : throw new AuthenticationException($"Unknown PIN {pin}");
 
+    public bool IsAdministrator(ICredentials credentials) => Staff[((Credentials)credentials).Pin];
+
     public string GetConfigsDirectoryPath() => Directory.CreateDirectory(ConfigsFolder).FullName;
 
     public IDisposable AddButtonToPluginsMenu(string caption, Action<IViewManager> action)

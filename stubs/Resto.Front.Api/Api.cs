@@ -19,6 +19,7 @@ namespace Resto.Front.Api
         void AddFlexibleSumDiscount(decimal sum, IDiscountType discountType, IOrder order, ICredentials credentials);
         void ChangeSelectiveDiscount(IReadOnlyList<(Guid, decimal)> sumsByItem, IOrder order, IDiscountType discountType, ICredentials credentials);
         ICredentials AuthenticateByPin(string pin);
+        bool IsAdministrator(ICredentials credentials);
     }
 
     public interface INotificationService

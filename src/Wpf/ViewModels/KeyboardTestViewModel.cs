@@ -142,8 +142,12 @@ public partial class KeyboardTestViewModel : ReactiveObject, IRoutableViewModel
                         IikoInput = IikoInput1,
                         IikoInputPassword = IikoInputPassword,
                         IikoInputLimited = IikoInputLimited,
+                        IikoInputPincode = IikoInputPincode,
+                        IikoInputDate = IikoInputDate,
+                        IikoInputPhoneNumber = IikoInputPhoneNumber,
                         Input = Input,
                         Password = Password,
+                        Limited = Limited,
                         Pincode = Pincode,
                         Date = Date,
                         PhoneNumber = PhoneNumber
