@@ -102,8 +102,8 @@ public sealed class AddAndDeleteDiscountHandler : IEventsHandler
             
             var sumText = arg.Item4.ShowKeyboard("Выбирай сумму", resultSum.ToString(), true);
 
-            // Text that is not a number throws here and aborts the whole handler.
-            var sum = decimal.Parse(sumText);
+            // A cancelled keyboard or text that is not a number counts as zero.
+            decimal.TryParse(sumText, out var sum);
 
             if (sum == decimal.Zero)
                 break;

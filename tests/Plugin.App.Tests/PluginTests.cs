@@ -72,12 +72,15 @@ public sealed class PluginTests : IDisposable
         Assert.DoesNotContain("2. ", output);
     }
 
-    [Fact]
-    public void ZeroEndsTheLoop()
+    [Theory]
+    [InlineData("0\n")]
+    [InlineData("abc\n")]
+    [InlineData("")]
+    public void ZeroTextOrCancelledKeyboardEndsTheLoop(string second)
     {
-        Answer("1\n1\n0\n2\n\n\n", () => _host.NavigateToPayment(_order));
-        Assert.Equal(0, _order.DiscountSum);
-        Assert.Empty(_order.Split);
+        Answer("1\n1\n100\n2\n" + second, () => _host.NavigateToPayment(_order));
+        Assert.Equal(100, _order.DiscountSum);
+        Assert.Equal(new[] { (_first.Id, 100m) }, _order.Split);
     }
 
     [Fact]
