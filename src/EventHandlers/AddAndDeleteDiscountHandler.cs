@@ -36,15 +36,13 @@ public sealed class AddAndDeleteDiscountHandler : IEventsHandler
         _operationService = operationService;
         _credentials = credentials;
         // Both subscriptions are held in one disposable so Dispose releases them together.
-        var disposables = new CompositeDisposable
+        _subscription = new CompositeDisposable
         {
             _notificationService.NavigatingToPaymentScreen
            .Subscribe(OnNavigatingToPaymentScreen),
-            _notificationService.ScreenChanged.Where(item => item is IOrderEditScreen)
-                .Select(item =>item as IOrderEditScreen)
+            _notificationService.ScreenChanged.OfType<IOrderEditScreen>()
                 .Subscribe(OnOpenOrderEditScreen)
         };
-        _subscription = disposables;
     }
 
     private void OnOpenOrderEditScreen(IOrderEditScreen screen)
